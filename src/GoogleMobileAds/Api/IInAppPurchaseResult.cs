@@ -1,0 +1,11 @@
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Api
+{
+    public interface IInAppPurchaseResult
+    {
+        string ProductId { get; }
+        void FinishPurchase();
+    }
+
+}
