@@ -112,7 +112,7 @@ public class GPS_Handler : MonoBehaviour
 
         if (_PLAYER_PREFS.TotalGamePoints > 999999 && _PLAYER_PREFS.GetAchievement[8] == "NotAchieved")
         {
-            Social.ReportProgress(GooglePlayConstants.achievement_eagle_eye, 100, (bool success) =>
+            Social.ReportProgress(GooglePlayConstants.achievement_mighty_fruit_runner, 100, (bool success) =>
             {
                 _PLAYER_PREFS.GetAchievement[8] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;

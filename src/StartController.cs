@@ -37,6 +37,7 @@ public class StartController : MonoBehaviour {
 			Fruit_Sprites = Resources.LoadAll ("Fruit_Images", typeof(Sprite));
 			Splash_Sprites = Resources.LoadAll ("Splashes", typeof(Sprite));
 			Congrat_Texts = Resources.LoadAll ("Congrat_Texts", typeof(Sprite));
+			isResourcesLoaded = true;
 		}
 
 		screenAR = (float)Screen.width / (float)Screen.height;		// get screen A.R current device, will be used by game
