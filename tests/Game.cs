@@ -80,7 +80,7 @@ static class Game
     }
 
     // waits for a fruit of that tag and touches the screen where it is
-    public static GameObject Touch(string tag)
+    public static void Touch(string tag)
     {
         for (int i = 0; i < 1000 && GameObject.FindGameObjectWithTag(tag) == null; i++)
         {
@@ -89,6 +89,5 @@ static class Game
         var fruit = GameObject.FindGameObjectWithTag(tag);
         Input.Touch(540 + fruit.transform.position.x * 120, 960 + fruit.transform.position.y * 120);
         Host.Run(0.1f);
-        return fruit;
     }
 }

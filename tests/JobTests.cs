@@ -73,6 +73,7 @@ public class JobTests
         Scenes.Click("Pause");
         Scenes.Click("Restart");
         Assert.Equal(2, Logged("Analytics: screen First Level Screen"));
+        Assert.Equal(1, Time.timeScale);
         Scenes.Click("Pause");
         Scenes.Click("Menu");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);

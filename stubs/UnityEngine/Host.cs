@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float Step = 0.02f;
+        const float Step = 0.02f;
         public static Action[] Scenes;          // a builder for each build index
         public static bool quit;
         internal static int frames, scene = -1, loading = -1;
@@ -74,7 +74,7 @@ namespace UnityEngine
                 b.started = true;
                 b.Send("Start");
             }
-            foreach (var b in live.Where(b => !b.destroyed && b.gameObject.activeInHierarchy))
+            foreach (var b in live.Where(b => b.gameObject.activeInHierarchy))
             {
                 b.Send("Update");
             }
@@ -113,7 +113,7 @@ namespace UnityEngine
                     {
                         touching.Remove((a, b));
                     }
-                    else if (touching.Add((a, b)) && !a.destroyed && !b.destroyed)
+                    else if (touching.Add((a, b)))
                     {
                         Send(a.gameObject, "OnTriggerEnter2D", b);
                         Send(b.gameObject, "OnTriggerEnter2D", a);
@@ -134,9 +134,14 @@ namespace UnityEngine
         {
             if (g.activeInHierarchy)
             {
-                foreach (var b in g.comps.OfType<MonoBehaviour>().ToArray())
+                foreach (var b in g.comps.OfType<MonoBehaviour>().ToArray())    // Awake when first active, OnEnable on each activation
                 {
-                    b.Enable();
+                    if (!b.awake)
+                    {
+                        b.awake = true;
+                        b.Send("Awake");
+                    }
+                    b.Send("OnEnable");
                 }
                 foreach (var t in g.transform.children.ToArray())
                 {

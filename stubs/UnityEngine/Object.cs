@@ -107,10 +107,6 @@ namespace UnityEngine
                 Add(t);
             }
             Host.objects.Add(this);
-            if (!Host.building)
-            {
-                Host.Wake(this);
-            }
         }
 
         public GameObject gameObject => this;
@@ -133,16 +129,6 @@ namespace UnityEngine
             c.gameObject = this;
             comps.Add(c);
             return c;
-        }
-
-        public T AddComponent<T>() where T : Component
-        {
-            var c = Add(typeof(T));
-            if (!Host.building && activeInHierarchy && c is MonoBehaviour b)
-            {
-                b.Enable();
-            }
-            return (T)c;
         }
 
         public T GetComponent<T>()
@@ -212,17 +198,6 @@ namespace UnityEngine
         internal void Send(string message, params object[] args)
         {
             GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-
-        // Awake when first active, OnEnable on each activation
-        internal void Enable()
-        {
-            if (!awake)
-            {
-                awake = true;
-                Send("Awake");
-            }
-            Send("OnEnable");
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
