@@ -2,11 +2,8 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
-Scenes.Register();
-SceneManager.LoadScene(0);
-Host.Frame();
+Scenes.Open();
 string line;
 while (!Host.quit && (line = Console.ReadLine()) != null)
 {

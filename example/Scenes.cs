@@ -1,14 +1,24 @@
 // Unity's part for Fruit Run: builds the two scenes from the game's classes, wired as the editor would.
 using System;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static void Register()
+    // loads the start screen, then runs frames in real time until its internet check answers, as a device would
+    public static void Open()
     {
         Host.Scenes = new Action[] { StartScreen, Level };
+        SceneManager.LoadScene(0);
+        Host.Frame();
+        while (!StartController.isInternetActive && !UnityEngine.Object.FindObjectsOfType<GameObject>().Any(g => g.name == "InternetConnectionWarningText"))
+        {
+            Thread.Sleep(20);
+            Host.Frame();
+        }
     }
 
     static GameObject Make(string name, GameObject parent, params Type[] components)

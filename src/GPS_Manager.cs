@@ -96,6 +96,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_my_first_game, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[0] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -105,6 +106,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_eagle_eye, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[5] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -114,6 +116,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_mighty_fruit_runner, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[8] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -130,6 +133,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_fruit_splasher, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[1] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -139,6 +143,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_a_good_start, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[2] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -147,6 +152,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_concentration, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[3] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -155,6 +161,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_concentration_master, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[4] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -163,6 +170,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_junior_fruit_runner, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[6] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });
@@ -171,6 +179,7 @@ public class GPS_Handler : MonoBehaviour
         {
             Social.ReportProgress(GooglePlayConstants.achievement_senior_fruit_runner, 100, (bool success) =>
             {
+                if (!success) return;
                 _PLAYER_PREFS.GetAchievement[7] = "Achieved";
                 _PLAYER_PREFS.isUpdatePrefs = true;
             });

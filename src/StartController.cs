@@ -60,7 +60,13 @@ public class StartController : MonoBehaviour {
 	}
 	IEnumerator CheckForInternetConnection()
 	{
-		string HtmlText = GetHtmlFromUri("http://google.com");
+		// the request runs beside the frames, so a slow network does not freeze the game
+		System.Threading.Tasks.Task<string> Request = System.Threading.Tasks.Task.Run(() => GetHtmlFromUri("http://google.com"));
+		while (!Request.IsCompleted)
+		{
+			yield return null;
+		}
+		string HtmlText = Request.Result;
 		if (HtmlText == string.Empty) {
 			//No connection
 			isInternetActive=false;

@@ -5,9 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -19,7 +19,7 @@ static class Game
     static (FieldInfo, object)[] statics;            // the game's statics as a new run has them
 
     // a new run of the game: fresh world and statics; the internet check reaches page, or nothing
-    public static void Start(bool keepPrefs = false, string page = null)
+    public static void Start(bool keepPrefs = false, string page = null, bool slow = false)
     {
         Host.Reset();
         statics ??= typeof(FirstLevelController).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
@@ -46,13 +46,12 @@ static class Game
                 using var client = server.AcceptTcpClient();
                 var stream = client.GetStream();
                 stream.Read(new byte[4096]);
+                Thread.Sleep(slow ? 1000 : 0);
                 stream.Write(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Length: {page.Length}\r\nConnection: close\r\n\r\n{page}"));
                 server.Stop();
             });
         }
-        Scenes.Register();
-        SceneManager.LoadScene(0);
-        Host.Frame();
+        Scenes.Open();
     }
 
     // from the start screen to the level, with the tutorial turned off

@@ -8,13 +8,15 @@ using static Game;
 public class RuleTests
 {
     [Theory]
-    [InlineData("<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\" lang=\"en\">", true)]
-    [InlineData("<html><head><title>Sign in to the network</title></head></html>", false)]
-    public void StartController_InternetMeansGooglesPage(string page, bool online)
+    [InlineData("<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\" lang=\"en\">", true, false)]
+    [InlineData("<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\" lang=\"en\">", true, true)]
+    [InlineData("<html><head><title>Sign in to the network</title></head></html>", false, false)]
+    public void StartController_InternetMeansGooglesPage_FramesRunWhileItAnswers(string page, bool online, bool slow)
     {
-        Start(page: page);
+        Start(page: page, slow: slow);
         Assert.Equal(online, StartController.isInternetActive);
         Assert.Equal(!online, Find("InternetConnectionWarningText") != null);
+        Assert.True(Time.time > (slow ? 0.5f : 0));
     }
 
     [Fact]
@@ -62,11 +64,15 @@ public class RuleTests
     }
 
     [Fact]
-    public void GPS_EachPointAchievementOnce_TotalPointsReportMightyFruitRunner()
+    public void GPS_EachPointAchievementOnce_AfterAFailedReport_TotalPointsReportMightyFruitRunner()
     {
         Start();
         Level();
         FirstLevelController.GamePoints = 200000;
+        Social.online = false;
+        Host.Frame();
+        Assert.Equal("NotAchieved", _PLAYER_PREFS.GetAchievement[1]);
+        Social.online = true;
         Host.Run(1);
         Assert.All(new[] { "FRUIT_SPLASHER", "A_GOOD_START", "CONCENTRATION", "CONCENTRATION_MASTER", "JUNIOR_FRUIT_RUNNER", "SENIOR_FRUIT_RUNNER" }, id => Assert.Equal(1, Logged("<ACHIEVEMENT_ID_" + id + ">")));
         _PLAYER_PREFS.TotalGamePoints = 1000000;

@@ -48,6 +48,7 @@ namespace UnityEngine
     public static class Social
     {
         public static ILocalUser localUser = new LocalUser();
+        public static bool online = true;       // false: reports fail, as with no network
         static List<string> achievements = new List<string>(), scores = new List<string>();
 
         class LocalUser : ILocalUser
@@ -63,13 +64,17 @@ namespace UnityEngine
         {
             achievements.Clear();
             scores.Clear();
+            online = true;
         }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            achievements.Add(achievementID + " " + progress);
-            Debug.Log("Social: achievement " + achievementID + " " + progress);
-            callback(true);
+            if (online)
+            {
+                achievements.Add(achievementID + " " + progress);
+                Debug.Log("Social: achievement " + achievementID + " " + progress);
+            }
+            callback(online);
         }
 
         public static void ReportScore(long score, string board, Action<bool> callback)
