@@ -18,7 +18,7 @@ static class Game
 {
     static (FieldInfo, object)[] statics;            // the game's statics as a new run has them
 
-    // a new run of the game: fresh world and statics; the internet check reaches page, or nothing
+    // a new run of the game: fresh world and statics; the internet check reaches page (a second late when slow), or nothing
     public static void Start(bool keepPrefs = false, string page = null, bool slow = false)
     {
         Host.Reset();
