@@ -49,10 +49,8 @@ public class AdMob_Handler : MonoBehaviour
 
     void RequestBanner()
     {
-        string adUnitId = StartScreenBottomAd_ID;
-
         //Creating Banner. Smart Bottom.
-        StartSreenBanner = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
+        StartSreenBanner = new BannerView(StartScreenBottomAd_ID, AdSize.SmartBanner, AdPosition.Bottom);
 
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request. Request asking for banner
@@ -76,9 +74,7 @@ public class AdMob_Handler : MonoBehaviour
 
     void ReqGameOverInterstitial()
     {
-        string GameOverAd_ID = GameOverInterstitial_ID;
-
-        GameOverInterstitial = new InterstitialAd(GameOverAd_ID);
+        GameOverInterstitial = new InterstitialAd(GameOverInterstitial_ID);
 
         AdRequest request = new AdRequest.Builder().Build();
 
@@ -99,9 +95,7 @@ public class AdMob_Handler : MonoBehaviour
 
     void ReqContinueVideo()
     {
-        string ContinueVideoAd_ID = ContinueVideoInterstitial_ID;
-
-        ContinueVideoInterstitial = new InterstitialAd(ContinueVideoAd_ID);
+        ContinueVideoInterstitial = new InterstitialAd(ContinueVideoInterstitial_ID);
 
         AdRequest request = new AdRequest.Builder().Build();
 

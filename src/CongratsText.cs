@@ -6,8 +6,8 @@ public class CongratsText : MonoBehaviour {
 		int randomNo = Random.Range (0, StartController.Congrat_Texts.Length);
 		GetComponent<SpriteRenderer>().sprite = StartController.Congrat_Texts[randomNo] as Sprite;
 
-		float Speed = FirstLevelController.Fruit_Speed; // TO MATCH FRUIT FLY SPEED OUTSIDE WINDOW
-		GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, -Speed, 0);
+		// TO MATCH FRUIT FLY SPEED OUTSIDE WINDOW
+		GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, -FirstLevelController.Fruit_Speed, 0);
 	}
 	
 	// Update is called once per frame
