@@ -6,8 +6,10 @@ namespace GoogleMobileAds.Api
     public enum Gender
     {
         /// Gender is unknown.
-        Unknown = 0, /// Male gender.
-        Male = 1, /// Female gender.
+        Unknown = 0,
+        /// Male gender.
+        Male = 1,
+        /// Female gender.
         Female = 2,
     }
 }
